@@ -1,0 +1,47 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+#region Auto-referenced objects
+
+#endregion
+
+#region Potential errors
+
+#endregion
+
+#region Notes
+
+#endregion
+
+/// <summary>
+/// Holds a scene name and a one-second delayed scene load.
+/// </summary>
+public class ReturnToMenu : MonoBehaviour
+{
+    #region Parameters
+
+    [SerializeField]
+    private string menuSceneName = "Menu";
+
+    #endregion
+
+    #region Utilities
+
+    public void ToMenu()
+    {
+    }
+
+    #endregion
+
+    #region Coroutines
+
+    IEnumerator DelayedSceneSwitch()
+    {
+        yield return new WaitForSeconds(1f);
+        // This reloads the currently active scene by name.
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+    }
+
+    #endregion
+}
