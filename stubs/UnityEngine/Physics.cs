@@ -1,0 +1,77 @@
+// Stand-in for Unity's physics: box and sphere colliders, a controller that stops at what it meets, overlaps.
+using System;
+using System.Linq;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine;
+
+public abstract class Collider : Component
+{
+    public abstract Vector3 ClosestPoint(Vector3 position);
+}
+
+// An axis-aligned box of the given size around its transform's position.
+public class BoxCollider : Collider
+{
+    public Vector3 size = new Vector3(1f, 1f, 1f);
+
+    public override Vector3 ClosestPoint(Vector3 position)
+    {
+        Vector3 min = transform.position - size * .5f, max = transform.position + size * .5f;
+        return new Vector3(Math.Clamp(position.x, min.x, max.x), Math.Clamp(position.y, min.y, max.y), Math.Clamp(position.z, min.z, max.z));
+    }
+}
+
+// A sphere of the given radius around its transform's position.
+public class CharacterController : Collider
+{
+    public float radius = .5f;
+
+    public override Vector3 ClosestPoint(Vector3 position)
+    {
+        Vector3 offset = position - transform.position;
+        return offset.magnitude <= radius ? position : transform.position + offset.normalized * radius;
+    }
+
+    // Short of another collider it stays put and tells its scripts, with the normal from that collider.
+    public void Move(Vector3 motion)
+    {
+        Vector3 target = transform.position + motion;
+        Collider other = gameObject.scene.Components<Collider>().FirstOrDefault(collider => collider.gameObject != gameObject && (collider.ClosestPoint(target) - target).magnitude < radius);
+        if (other == null)
+        {
+            transform.position = target;
+            return;
+        }
+        var hit = new ControllerColliderHit { collider = other, normal = (transform.position - other.ClosestPoint(transform.position)).normalized };
+        gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(behaviour => behaviour.Message("OnControllerColliderHit", hit));
+    }
+}
+
+public class ControllerColliderHit
+{
+    public Collider collider { get; internal set; }
+    public Vector3 normal { get; internal set; }
+}
+
+public enum QueryTriggerInteraction
+{
+    Collide = 2
+}
+
+public static class Physics
+{
+    // The active scene's colliders on the mask's layers within the radius, as many as fit.
+    public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
+    {
+        int count = 0;
+        foreach (Collider collider in SceneManager.GetActiveScene().Components<Collider>())
+        {
+            if (count < results.Length && (layerMask & 1 << collider.gameObject.layer) != 0 && (collider.ClosestPoint(position) - position).magnitude <= radius)
+            {
+                results[count++] = collider;
+            }
+        }
+        return count;
+    }
+}
