@@ -30,6 +30,7 @@ public class ReturnToMenu : MonoBehaviour
 
     public void ToMenu()
     {
+        StartCoroutine(DelayedSceneSwitch());
     }
 
     #endregion
@@ -39,8 +40,7 @@ public class ReturnToMenu : MonoBehaviour
     IEnumerator DelayedSceneSwitch()
     {
         yield return new WaitForSeconds(1f);
-        // This reloads the currently active scene by name.
-        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        SceneManager.LoadScene(menuSceneName);
     }
 
     #endregion
