@@ -11,7 +11,7 @@ public static class Time
     public static float deltaTime { get; internal set; }
 }
 
-// Not part of Unity: one frame of the engine's loop, stepped by the example and the tests.
+// Not part of Unity: steps one frame of the engine's loop.
 public static class Engine
 {
     internal static int frame;
@@ -49,7 +49,6 @@ public class Coroutine
         this.routine = routine;
     }
 
-    // A yielded null waits for a later frame, a WaitForSeconds also until its time is up.
     internal bool Ready => !done && Engine.frame > frame && Time.time >= until;
 
     internal void Step()

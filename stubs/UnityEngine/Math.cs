@@ -35,7 +35,7 @@ public struct Quaternion
     private const float Degrees = 180f / MathF.PI;
     private float x, y, z, w;
 
-    // Read back in [0, 360) from the turn about Z, then X, then Y that Euler makes.
+    // Euler turns about Z, then X, then Y.
     internal Vector3 eulerAngles => new Vector3(
         Wrap(MathF.Asin(Math.Clamp(2f * (w * x - y * z), -1f, 1f))),
         Wrap(MathF.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y))),
@@ -43,13 +43,12 @@ public struct Quaternion
 
     public static Quaternion Euler(float x, float y, float z)
     {
-        float cx = MathF.Cos(x / Degrees / 2f), sx = MathF.Sin(x / Degrees / 2f);
-        float cy = MathF.Cos(y / Degrees / 2f), sy = MathF.Sin(y / Degrees / 2f);
-        float cz = MathF.Cos(z / Degrees / 2f), sz = MathF.Sin(z / Degrees / 2f);
+        var (sx, cx) = MathF.SinCos(x / Degrees / 2f);
+        var (sy, cy) = MathF.SinCos(y / Degrees / 2f);
+        var (sz, cz) = MathF.SinCos(z / Degrees / 2f);
         return new Quaternion { x = cy * sx * cz + sy * cx * sz, y = sy * cx * cz - cy * sx * sz, z = cy * cx * sz - sy * sx * cz, w = cy * cx * cz + sy * sx * sz };
     }
 
-    // Keeps the world's up; a zero forward gives no rotation.
     public static Quaternion LookRotation(Vector3 forward)
     {
         Vector3 direction = forward.normalized;
@@ -112,7 +111,7 @@ public class AnimationCurve
 
     public int length => keys.Length;
 
-    // Eases between keys, as the flat tangents of a key made from a time and a value do, and holds the end values.
+    // Keys made from a time and a value have flat tangents: the curve eases between them.
     public float Evaluate(float time)
     {
         int next = Array.FindIndex(keys, key => key.time > time);

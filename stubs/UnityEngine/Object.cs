@@ -1,4 +1,4 @@
-// Stand-in for Unity's objects, components and behaviours: only what the scripts, example and tests call.
+// Stand-in for Unity's objects, components and behaviours.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,7 +12,6 @@ public class Object
 {
     internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-    // A new object of the active scene with copies of the original's components and serialized fields.
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
         var copy = new GameObject(original.name + "(Clone)") { layer = original.layer };
@@ -79,7 +78,6 @@ public class Component : Object
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-    // There is no hierarchy, so the object itself is searched.
     public T GetComponentInChildren<T>() => GetComponent<T>();
 
     public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
@@ -102,7 +100,6 @@ public class MonoBehaviour : Component
 {
     internal bool started;
 
-    // Runs the routine to its first yield at once; the engine's frames resume it.
     public Coroutine StartCoroutine(IEnumerator routine)
     {
         var coroutine = new Coroutine(routine);
@@ -116,7 +113,7 @@ public class MonoBehaviour : Component
         coroutine.done = true;
     }
 
-    // Calls a message such as Update by name, private or not, as Unity does.
+    // Unity's messages, such as Update, are called by name.
     internal void Message(string method, params object[] arguments)
     {
         GetType().GetMethod(method, Members)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, arguments, null);
@@ -147,13 +144,12 @@ public class CreateAssetMenuAttribute : Attribute
 // Not part of Unity: the Inspector's work, for the example and the tests.
 public static class Inspector
 {
-    // Fills a serialized field by name and hands the target back.
     public static T Set<T>(T target, string field, object value)
     {
         target.GetType().GetField(field, Object.Members).SetValue(target, value);
         return target;
     }
 
-    // An object kept out of the scene, as a prefab asset is: only its copies play.
+    // Out of the scene, as a prefab asset is: only its copies play.
     public static GameObject Prefab(string name) => new GameObject(name, null);
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics: box and sphere colliders, a controller that stops at what it meets, overlaps.
+// Stand-in for Unity's physics: box and sphere colliders, a character controller, overlaps.
 using System;
 using System.Linq;
 using UnityEngine.SceneManagement;
@@ -33,11 +33,11 @@ public class CharacterController : Collider
         return offset.magnitude <= radius ? position : transform.position + offset.normalized * radius;
     }
 
-    // Short of another collider it stays put and tells its scripts, with the normal from that collider.
+    // A move deeper into another collider stays put and tells the object's scripts.
     public void Move(Vector3 motion)
     {
         Vector3 target = transform.position + motion;
-        Collider other = gameObject.scene.Components<Collider>().FirstOrDefault(collider => collider.gameObject != gameObject && (collider.ClosestPoint(target) - target).magnitude < radius);
+        Collider other = gameObject.scene.Components<Collider>().FirstOrDefault(collider => collider.gameObject != gameObject && Gap(collider, target) < Math.Min(radius, Gap(collider, transform.position)));
         if (other == null)
         {
             transform.position = target;
@@ -46,6 +46,8 @@ public class CharacterController : Collider
         var hit = new ControllerColliderHit { collider = other, normal = (transform.position - other.ClosestPoint(transform.position)).normalized };
         gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(behaviour => behaviour.Message("OnControllerColliderHit", hit));
     }
+
+    private static float Gap(Collider collider, Vector3 point) => (collider.ClosestPoint(point) - point).magnitude;
 }
 
 public class ControllerColliderHit
@@ -61,7 +63,6 @@ public enum QueryTriggerInteraction
 
 public static class Physics
 {
-    // The active scene's colliders on the mask's layers within the radius, as many as fit.
     public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
     {
         int count = 0;

@@ -30,7 +30,7 @@ public class ParticleSystem : Component
 
     public MainModule main => new MainModule { system = this };
 
-    // A view on its system: what is set on it is written to the system.
+    // What is set on the module is written to its system.
     public struct MainModule
     {
         internal ParticleSystem system;

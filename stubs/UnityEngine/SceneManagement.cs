@@ -21,7 +21,7 @@ public static class SceneManager
 
     public static Scene GetActiveScene() => activeScene;
 
-    // A single-mode load: the old scene's objects and coroutines are dropped.
+    // A single-mode load drops the old scene's objects.
     public static void LoadScene(string sceneName)
     {
         activeScene = new Scene { name = sceneName };

@@ -1,0 +1,115 @@
+// Does the engine's part: builds an arena from the real scripts, steps frames at 1/60 s and prints what they do.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+using static UnityEngine.Inspector;
+
+const float Frame = 1f / 60f;
+int frames = 0, firstBounces = 0;
+var launched = new List<Projectile>();
+SceneManager.LoadScene("Arena");
+
+var shakerData = Set(ScriptableObject.CreateInstance<ShakerData>(), "shakeCurve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(.1f, .5f), new Keyframe(.3f, 0f)));
+var walls = new[] { "North", "East", "South", "West" }.Select(name => new GameObject(name + " wall").transform).ToArray();
+var rests = new Vector3[4];
+var shaking = new bool[4];
+for (int i = 0; i < 4; i++)
+{
+    rests[i] = walls[i].position = Quaternion.Euler(0f, 90f * i, 0f) * new Vector3(0f, 0f, 10f);
+    walls[i].gameObject.AddComponent<BoxCollider>().size = i % 2 == 0 ? new Vector3(21f, 2f, 1f) : new Vector3(1f, 2f, 21f);
+    Set(walls[i].gameObject.AddComponent<Shaker>(), "data", shakerData);
+}
+
+// On layer 8, outside the attack mask, a projectile does not strike itself.
+var prefab = Prefab("Projectile");
+prefab.layer = 8;
+var launcher = new GameObject("Launcher").AddComponent<ProjectileLauncher>();
+Set(launcher, "projectilePrefab", prefab.AddComponent<CharacterController>());
+Set(prefab.AddComponent<Projectile>(), "data", Set(ScriptableObject.CreateInstance<ProjectileData>(), "attackSpeedCurve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(.2f, 1f))));
+prefab.AddComponent<MeshRenderer>();
+prefab.AddComponent<ParticleSystem>();
+launcher.transform.eulerAngles = new Vector3(0f, 30f, 0f);
+Set(launcher, "launches", 2);
+Set(launcher, "firstLaunchDelay", .5f);
+Set(launcher, "launchCooldown", 3f);
+
+var rotator = new GameObject("Rotator").AddComponent<Rotator>();
+Owner red = Set(new GameObject("Red").AddComponent<Owner>(), "ownerColor", new Color(1f, 0f, 0f));
+Owner blue = Set(new GameObject("Blue").AddComponent<Owner>(), "ownerColor", new Color(0f, 0f, 1f));
+var menu = new GameObject("Menu button").AddComponent<ReturnToMenu>();
+
+Run(.8f);
+Strike(red, "the first projectile");
+Strike(red, "it again before any bounce");
+while (firstBounces == 0)
+{
+    Step();
+}
+Strike(red, "it again after a bounce");
+Strike(blue, "it after Red");
+Run(3f);
+Print("active scene " + SceneManager.GetActiveScene().name + "; ToMenu");
+menu.ToMenu();
+while (SceneManager.GetActiveScene().name == "Arena")
+{
+    Step();
+}
+Print("active scene " + SceneManager.GetActiveScene().name);
+
+void Print(string text) => Console.WriteLine($"{Time.time,5:F2}s  {text}");
+
+void Run(float seconds)
+{
+    for (int i = 0; i < seconds / Frame; i++)
+    {
+        Step();
+    }
+}
+
+void Step()
+{
+    Engine.Tick(Frame);
+    frames++;
+    foreach (var projectile in SceneManager.GetActiveScene().GetRootGameObjects().Select(o => o.GetComponent<Projectile>()).Except(launched.Append(null)).ToList())
+    {
+        launched.Add(projectile);
+        int number = launched.Count;
+        Print($"launch {number} at {projectile.transform.position}, heading {projectile.transform.forward}");
+        var onCollision = new UnityEvent();
+        onCollision.AddListener(() =>
+        {
+            firstBounces += number == 1 ? 1 : 0;
+            Print($"projectile {number} bounces at {projectile.transform.position}, heading {projectile.transform.forward}");
+        });
+        Set(projectile, "onCollision", onCollision);
+    }
+    for (int i = 0; i < 4; i++)
+    {
+        Vector3 offset = walls[i].position - rests[i];
+        if (offset.magnitude > 0f ? frames % 6 == 0 : shaking[i])
+        {
+            Print($"{walls[i].gameObject.name} {(offset.magnitude > 0f ? "shaking" : "settled")}, offset {offset}");
+        }
+        shaking[i] = offset.magnitude > 0f;
+    }
+    if (frames % 60 == 0)
+    {
+        Print($"rotator Y {rotator.transform.eulerAngles.y:F1}");
+    }
+}
+
+// The striker stands on the first projectile's outer side, so that the strike sends it toward the middle.
+void Strike(Owner striker, string what)
+{
+    var projectile = launched[0].transform;
+    striker.transform.position = projectile.position + new Vector3(projectile.position.x, 0f, projectile.position.z).normalized;
+    ((IAttackable)launched[0]).OnAttacked(striker.transform, striker);
+    Run(.4f);
+    Vector3 before = projectile.position;
+    Step();
+    Print($"{striker.gameObject.name} strikes {what}: speed {(projectile.position - before).magnitude / Frame:F1}, heading {projectile.forward}, "
+        + $"material {launched[0].GetComponent<MeshRenderer>().material.GetColor("_BaseColor")}, particles {launched[0].GetComponent<ParticleSystem>().main.startColor.colorMax}");
+}
