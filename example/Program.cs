@@ -1,4 +1,4 @@
-// Does the engine's part: builds an arena from the real scripts, steps frames at 1/60 s and prints what they do.
+// Does the engine's part: builds an arena from the scripts, steps it at 1/60 s and prints what they do.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,17 +8,16 @@ using UnityEngine.SceneManagement;
 using static UnityEngine.Inspector;
 
 const float Frame = 1f / 60f;
-int frames = 0, firstBounces = 0;
+int frames = 0;
 var launched = new List<Projectile>();
 SceneManager.LoadScene("Arena");
 
 var shakerData = Set(ScriptableObject.CreateInstance<ShakerData>(), "shakeCurve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(.1f, .5f), new Keyframe(.3f, 0f)));
 var walls = new[] { "North", "East", "South", "West" }.Select(name => new GameObject(name + " wall").transform).ToArray();
-var rests = new Vector3[4];
-var shaking = new bool[4];
+var shaken = new float[4];
 for (int i = 0; i < 4; i++)
 {
-    rests[i] = walls[i].position = Quaternion.Euler(0f, 90f * i, 0f) * new Vector3(0f, 0f, 10f);
+    walls[i].position = Quaternion.Euler(0f, 90f * i, 0f) * new Vector3(0f, 0f, 10f);
     walls[i].gameObject.AddComponent<BoxCollider>().size = i % 2 == 0 ? new Vector3(21f, 2f, 1f) : new Vector3(1f, 2f, 21f);
     Set(walls[i].gameObject.AddComponent<Shaker>(), "data", shakerData);
 }
@@ -32,9 +31,7 @@ Set(prefab.AddComponent<Projectile>(), "data", Set(ScriptableObject.CreateInstan
 prefab.AddComponent<MeshRenderer>();
 prefab.AddComponent<ParticleSystem>();
 launcher.transform.eulerAngles = new Vector3(0f, 30f, 0f);
-Set(launcher, "launches", 2);
-Set(launcher, "firstLaunchDelay", .5f);
-Set(launcher, "launchCooldown", 3f);
+Set(Set(Set(launcher, "launches", 2), "firstLaunchDelay", .5f), "launchCooldown", 3f);
 
 var rotator = new GameObject("Rotator").AddComponent<Rotator>();
 Owner red = Set(new GameObject("Red").AddComponent<Owner>(), "ownerColor", new Color(1f, 0f, 0f));
@@ -44,14 +41,11 @@ var menu = new GameObject("Menu button").AddComponent<ReturnToMenu>();
 Run(.8f);
 Strike(red, "the first projectile");
 Strike(red, "it again before any bounce");
-while (firstBounces == 0)
-{
-    Step();
-}
+Run(1f);
 Strike(red, "it again after a bounce");
 Strike(blue, "it after Red");
 Run(3f);
-Print("active scene " + SceneManager.GetActiveScene().name + "; ToMenu");
+Print($"rotator Y {rotator.transform.eulerAngles.y:F1}; ToMenu in scene {SceneManager.GetActiveScene().name}");
 menu.ToMenu();
 while (SceneManager.GetActiveScene().name == "Arena")
 {
@@ -79,29 +73,21 @@ void Step()
         int number = launched.Count;
         Print($"launch {number} at {projectile.transform.position}, heading {projectile.transform.forward}");
         var onCollision = new UnityEvent();
-        onCollision.AddListener(() =>
-        {
-            firstBounces += number == 1 ? 1 : 0;
-            Print($"projectile {number} bounces at {projectile.transform.position}, heading {projectile.transform.forward}");
-        });
+        onCollision.AddListener(() => Print($"projectile {number} bounces at {projectile.transform.position}, heading {projectile.transform.forward}"));
         Set(projectile, "onCollision", onCollision);
     }
     for (int i = 0; i < 4; i++)
     {
-        Vector3 offset = walls[i].position - rests[i];
-        if (offset.magnitude > 0f ? frames % 6 == 0 : shaking[i])
+        float offset = walls[i].position.magnitude - 10f;
+        if (frames % 6 == 0 && offset != shaken[i])
         {
-            Print($"{walls[i].gameObject.name} {(offset.magnitude > 0f ? "shaking" : "settled")}, offset {offset}");
+            Print($"{walls[i].gameObject.name} pushed out {offset:F2}");
+            shaken[i] = offset;
         }
-        shaking[i] = offset.magnitude > 0f;
-    }
-    if (frames % 60 == 0)
-    {
-        Print($"rotator Y {rotator.transform.eulerAngles.y:F1}");
     }
 }
 
-// The striker stands on the first projectile's outer side, so that the strike sends it toward the middle.
+// The striker stands on projectile 1's outer side and so sends it toward the middle.
 void Strike(Owner striker, string what)
 {
     var projectile = launched[0].transform;
@@ -110,6 +96,6 @@ void Strike(Owner striker, string what)
     Run(.4f);
     Vector3 before = projectile.position;
     Step();
-    Print($"{striker.gameObject.name} strikes {what}: speed {(projectile.position - before).magnitude / Frame:F1}, heading {projectile.forward}, "
+    Print($"{striker.gameObject.name} strikes {what}: speed {(projectile.position - before).magnitude / Frame:F1}, "
         + $"material {launched[0].GetComponent<MeshRenderer>().material.GetColor("_BaseColor")}, particles {launched[0].GetComponent<ParticleSystem>().main.startColor.colorMax}");
 }

@@ -7,13 +7,7 @@ public class UnityEvent
 {
     private Action calls;
 
-    public void AddListener(Action call)
-    {
-        calls += call;
-    }
+    public void AddListener(Action call) => calls += call;
 
-    public void Invoke()
-    {
-        calls?.Invoke();
-    }
+    public void Invoke() => calls?.Invoke();
 }

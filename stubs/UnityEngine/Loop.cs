@@ -39,15 +39,10 @@ public static class Engine
 
 public class Coroutine
 {
-    private readonly IEnumerator routine;
+    internal IEnumerator routine;
+    internal bool done;
     private int frame;
     private float until;
-    internal bool done;
-
-    internal Coroutine(IEnumerator routine)
-    {
-        this.routine = routine;
-    }
 
     internal bool Ready => !done && Engine.frame > frame && Time.time >= until;
 

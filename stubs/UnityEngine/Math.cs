@@ -21,8 +21,6 @@ public struct Vector3
 
     public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) => inDirection - inNormal * (2f * (inDirection.x * inNormal.x + inDirection.y * inNormal.y + inDirection.z * inNormal.z));
 
-    internal static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-
     public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 }
 
@@ -30,39 +28,27 @@ public struct Vector2
 {
 }
 
+// Held as Unity's Euler angles, which turn about Z, then X, then Y.
 public struct Quaternion
 {
     private const float Degrees = 180f / MathF.PI;
-    private float x, y, z, w;
+    private float x, y, z;
 
-    // Euler turns about Z, then X, then Y.
-    internal Vector3 eulerAngles => new Vector3(
-        Wrap(MathF.Asin(Math.Clamp(2f * (w * x - y * z), -1f, 1f))),
-        Wrap(MathF.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y))),
-        Wrap(MathF.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z))));
+    internal Vector3 eulerAngles => new Vector3((x % 360f + 360f) % 360f, (y % 360f + 360f) % 360f, (z % 360f + 360f) % 360f);
 
-    public static Quaternion Euler(float x, float y, float z)
-    {
-        var (sx, cx) = MathF.SinCos(x / Degrees / 2f);
-        var (sy, cy) = MathF.SinCos(y / Degrees / 2f);
-        var (sz, cz) = MathF.SinCos(z / Degrees / 2f);
-        return new Quaternion { x = cy * sx * cz + sy * cx * sz, y = sy * cx * cz - cy * sx * sz, z = cy * cx * sz - sy * sx * cz, w = cy * cx * cz + sy * sx * sz };
-    }
+    public static Quaternion Euler(float x, float y, float z) => new Quaternion { x = x, y = y, z = z };
 
-    public static Quaternion LookRotation(Vector3 forward)
-    {
-        Vector3 direction = forward.normalized;
-        return Euler(-MathF.Asin(direction.y) * Degrees, MathF.Atan2(direction.x, direction.z) * Degrees, 0f);
-    }
+    public static Quaternion LookRotation(Vector3 forward) => Euler(-MathF.Asin(forward.normalized.y) * Degrees, MathF.Atan2(forward.x, forward.z) * Degrees, 0f);
 
     public static Vector3 operator *(Quaternion rotation, Vector3 point)
     {
-        var axis = new Vector3(rotation.x, rotation.y, rotation.z);
-        Vector3 twice = Vector3.Cross(axis, point) * 2f;
-        return point + twice * rotation.w + Vector3.Cross(axis, twice);
+        var (sx, cx) = MathF.SinCos(rotation.x / Degrees);
+        var (sy, cy) = MathF.SinCos(rotation.y / Degrees);
+        var (sz, cz) = MathF.SinCos(rotation.z / Degrees);
+        point = new Vector3(point.x * cz - point.y * sz, point.x * sz + point.y * cz, point.z);
+        point = new Vector3(point.x, point.y * cx - point.z * sx, point.y * sx + point.z * cx);
+        return new Vector3(point.x * cy + point.z * sy, point.y, point.z * cy - point.x * sy);
     }
-
-    private static float Wrap(float radians) => (radians * Degrees % 360f + 360f) % 360f;
 }
 
 public static class Mathf
@@ -111,7 +97,6 @@ public class AnimationCurve
 
     public int length => keys.Length;
 
-    // Keys made from a time and a value have flat tangents: the curve eases between them.
     public float Evaluate(float time)
     {
         int next = Array.FindIndex(keys, key => key.time > time);

@@ -86,7 +86,7 @@ public class Component : Object
 public class Transform : Component
 {
     public Vector3 position;
-    public Quaternion rotation = Quaternion.Euler(0f, 0f, 0f);
+    public Quaternion rotation;
     public Vector3 forward => rotation * new Vector3(0f, 0f, 1f);
 
     public Vector3 eulerAngles
@@ -102,22 +102,15 @@ public class MonoBehaviour : Component
 
     public Coroutine StartCoroutine(IEnumerator routine)
     {
-        var coroutine = new Coroutine(routine);
+        var coroutine = new Coroutine { routine = routine };
         SceneManager.GetActiveScene().coroutines.Add(coroutine);
         coroutine.Step();
         return coroutine;
     }
 
-    public void StopCoroutine(Coroutine coroutine)
-    {
-        coroutine.done = true;
-    }
+    public void StopCoroutine(Coroutine coroutine) => coroutine.done = true;
 
-    // Unity's messages, such as Update, are called by name.
-    internal void Message(string method, params object[] arguments)
-    {
-        GetType().GetMethod(method, Members)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, arguments, null);
-    }
+    internal void Message(string method, params object[] arguments) => GetType().GetMethod(method, Members)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, arguments, null);
 }
 
 public class ScriptableObject : Object

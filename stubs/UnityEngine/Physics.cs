@@ -8,6 +8,8 @@ namespace UnityEngine;
 public abstract class Collider : Component
 {
     public abstract Vector3 ClosestPoint(Vector3 position);
+
+    internal float Gap(Vector3 point) => (ClosestPoint(point) - point).magnitude;
 }
 
 // An axis-aligned box of the given size around its transform's position.
@@ -22,7 +24,6 @@ public class BoxCollider : Collider
     }
 }
 
-// A sphere of the given radius around its transform's position.
 public class CharacterController : Collider
 {
     public float radius = .5f;
@@ -37,7 +38,7 @@ public class CharacterController : Collider
     public void Move(Vector3 motion)
     {
         Vector3 target = transform.position + motion;
-        Collider other = gameObject.scene.Components<Collider>().FirstOrDefault(collider => collider.gameObject != gameObject && Gap(collider, target) < Math.Min(radius, Gap(collider, transform.position)));
+        Collider other = gameObject.scene.Components<Collider>().FirstOrDefault(collider => collider.gameObject != gameObject && collider.Gap(target) < Math.Min(radius, collider.Gap(transform.position)));
         if (other == null)
         {
             transform.position = target;
@@ -46,33 +47,25 @@ public class CharacterController : Collider
         var hit = new ControllerColliderHit { collider = other, normal = (transform.position - other.ClosestPoint(transform.position)).normalized };
         gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(behaviour => behaviour.Message("OnControllerColliderHit", hit));
     }
-
-    private static float Gap(Collider collider, Vector3 point) => (collider.ClosestPoint(point) - point).magnitude;
 }
 
 public class ControllerColliderHit
 {
-    public Collider collider { get; internal set; }
-    public Vector3 normal { get; internal set; }
+    public Collider collider;
+    public Vector3 normal;
 }
 
 public enum QueryTriggerInteraction
 {
-    Collide = 2
+    Collide
 }
 
 public static class Physics
 {
     public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
     {
-        int count = 0;
-        foreach (Collider collider in SceneManager.GetActiveScene().Components<Collider>())
-        {
-            if (count < results.Length && (layerMask & 1 << collider.gameObject.layer) != 0 && (collider.ClosestPoint(position) - position).magnitude <= radius)
-            {
-                results[count++] = collider;
-            }
-        }
-        return count;
+        Collider[] hits = SceneManager.GetActiveScene().Components<Collider>().Where(collider => (layerMask & 1 << collider.gameObject.layer) != 0 && collider.Gap(position) <= radius).Take(results.Length).ToArray();
+        hits.CopyTo(results, 0);
+        return hits.Length;
     }
 }

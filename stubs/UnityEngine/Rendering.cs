@@ -7,10 +7,7 @@ public class Material
 {
     private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
-    public void SetColor(string name, Color value)
-    {
-        colors[name] = value;
-    }
+    public void SetColor(string name, Color value) => colors[name] = value;
 
     public Color GetColor(string name) => colors.GetValueOrDefault(name);
 }
@@ -30,16 +27,11 @@ public class ParticleSystem : Component
 
     public MainModule main => new MainModule { system = this };
 
-    // What is set on the module is written to its system.
     public struct MainModule
     {
         internal ParticleSystem system;
 
-        public MinMaxGradient startColor
-        {
-            get => system.startColor;
-            set => system.startColor = value;
-        }
+        public MinMaxGradient startColor { get => system.startColor; set => system.startColor = value; }
     }
 
     public struct MinMaxGradient

@@ -22,8 +22,5 @@ public static class SceneManager
     public static Scene GetActiveScene() => activeScene;
 
     // A single-mode load drops the old scene's objects.
-    public static void LoadScene(string sceneName)
-    {
-        activeScene = new Scene { name = sceneName };
-    }
+    public static void LoadScene(string sceneName) => activeScene = new Scene { name = sceneName };
 }
