@@ -39,11 +39,11 @@ Owner blue = Set(new GameObject("Blue").AddComponent<Owner>(), "ownerColor", new
 var menu = new GameObject("Menu button").AddComponent<ReturnToMenu>();
 
 Run(.8f);
-Strike(red, "the first projectile");
-Strike(red, "it again before any bounce");
+Strike(red, "first");
+Strike(red, "again before a bounce");
 Run(1f);
-Strike(red, "it again after a bounce");
-Strike(blue, "it after Red");
+Strike(red, "again after a bounce");
+Strike(blue, "after Red");
 Run(3f);
 Print($"rotator Y {rotator.transform.eulerAngles.y:F1}; ToMenu in scene {SceneManager.GetActiveScene().name}");
 menu.ToMenu();
@@ -96,6 +96,6 @@ void Strike(Owner striker, string what)
     Run(.4f);
     Vector3 before = projectile.position;
     Step();
-    Print($"{striker.gameObject.name} strikes {what}: speed {(projectile.position - before).magnitude / Frame:F1}, "
+    Print($"{striker.gameObject.name} strikes projectile 1 {what}: speed {(projectile.position - before).magnitude / Frame:F1}, "
         + $"material {launched[0].GetComponent<MeshRenderer>().material.GetColor("_BaseColor")}, particles {launched[0].GetComponent<ParticleSystem>().main.startColor.colorMax}");
 }

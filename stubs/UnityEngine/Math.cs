@@ -34,7 +34,7 @@ public struct Quaternion
     private const float Degrees = 180f / MathF.PI;
     private float x, y, z;
 
-    internal Vector3 eulerAngles => new Vector3((x % 360f + 360f) % 360f, (y % 360f + 360f) % 360f, (z % 360f + 360f) % 360f);
+    internal Vector3 eulerAngles => new Vector3(Wrap(x), Wrap(y), Wrap(z));
 
     public static Quaternion Euler(float x, float y, float z) => new Quaternion { x = x, y = y, z = z };
 
@@ -49,6 +49,8 @@ public struct Quaternion
         point = new Vector3(point.x, point.y * cx - point.z * sx, point.y * sx + point.z * cx);
         return new Vector3(point.x * cy + point.z * sy, point.y, point.z * cy - point.x * sy);
     }
+
+    private static float Wrap(float degrees) => (degrees % 360f + 360f) % 360f;
 }
 
 public static class Mathf
@@ -97,6 +99,7 @@ public class AnimationCurve
 
     public int length => keys.Length;
 
+    // Eases between keys, as their flat tangents do.
     public float Evaluate(float time)
     {
         int next = Array.FindIndex(keys, key => key.time > time);

@@ -89,11 +89,7 @@ public class Transform : Component
     public Quaternion rotation;
     public Vector3 forward => rotation * new Vector3(0f, 0f, 1f);
 
-    public Vector3 eulerAngles
-    {
-        get => rotation.eulerAngles;
-        set => rotation = Quaternion.Euler(value.x, value.y, value.z);
-    }
+    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
 }
 
 public class MonoBehaviour : Component
@@ -134,7 +130,7 @@ public class CreateAssetMenuAttribute : Attribute
     public string fileName, menuName;
 }
 
-// Not part of Unity: the Inspector's work, for the example and the tests.
+// Not part of Unity: the Inspector's work.
 public static class Inspector
 {
     public static T Set<T>(T target, string field, object value)

@@ -12,7 +12,7 @@ public abstract class Collider : Component
     internal float Gap(Vector3 point) => (ClosestPoint(point) - point).magnitude;
 }
 
-// An axis-aligned box of the given size around its transform's position.
+// Axis-aligned: its transform's rotation is ignored.
 public class BoxCollider : Collider
 {
     public Vector3 size = new Vector3(1f, 1f, 1f);
