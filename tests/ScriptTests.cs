@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -16,6 +15,7 @@ public class ScriptTests
     public ScriptTests()
     {
         SceneManager.LoadScene("Arena");
+        // A frame first, so that Time.deltaTime is set.
         Engine.Tick(Frame);
         red = Set(new GameObject("Red").AddComponent<Owner>(), "ownerColor", new Color(1f, 0f, 0f));
         blue = Set(new GameObject("Blue").AddComponent<Owner>(), "ownerColor", new Color(0f, 0f, 1f));
@@ -31,6 +31,7 @@ public class ScriptTests
         Strike(projectile, red, Left);
         Strike(idle, red, new Vector3(0f, 0f, 1f));
         Run(.5f);
+        // The 31st frame since the strike, less the 0.1 s freeze.
         Assert.Equal(10f * curve.Evaluate(31 * Frame - .1f), Speed(projectile), .01f);
         Near(new Vector3(0f, 0f, 5f), idle.transform.position);
         Near(new Vector3(0f, 0f, 1f), idle.transform.forward);
@@ -144,7 +145,7 @@ public class ScriptTests
 
     private static void Run(float seconds)
     {
-        for (int i = 0; i < Math.Round(seconds / Frame); i++)
+        for (float end = Time.time + seconds - Frame / 2; Time.time < end;)
         {
             Engine.Tick(Frame);
         }
