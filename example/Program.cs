@@ -22,9 +22,7 @@ for (int i = 0; i < 4; i++)
     Set(walls[i].gameObject.AddComponent<Shaker>(), "data", shakerData);
 }
 
-// On layer 8, outside the attack mask, a projectile does not strike itself.
 var prefab = Prefab("Projectile");
-prefab.layer = 8;
 var launcher = new GameObject("Launcher").AddComponent<ProjectileLauncher>();
 Set(launcher, "projectilePrefab", prefab.AddComponent<CharacterController>());
 Set(prefab.AddComponent<Projectile>(), "data", Set(ScriptableObject.CreateInstance<ProjectileData>(), "attackSpeedCurve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(.2f, 1f))));

@@ -106,7 +106,7 @@ public class Projectile : MonoBehaviour, IAttackable, ICollideable
         int hitNumber = Physics.OverlapSphereNonAlloc(transform.position, data.AttackRadius, attackHits, data.AttackLayers, QueryTriggerInteraction.Collide);
         for (int i = 0; i < hitNumber; i++)
         {
-            if (attackHits[i].TryGetComponent(out IAttackable attackable))
+            if (attackHits[i].gameObject != gameObject && attackHits[i].TryGetComponent(out IAttackable attackable))
             {
                 // The force sent is the current speed divided by the top speed. With the default
                 // speeds, index 1 gives 15 / 30 = 0.5.
@@ -121,7 +121,7 @@ public class Projectile : MonoBehaviour, IAttackable, ICollideable
     {
         // The same owner is ignored until the projectile has collided with something, which stops
         // repeated strikes before a bounce.
-        if (data == null || (attackOwner == lastAttackOwner && !hasCollidedAfterAttack))
+        if (data == null || attackOwner == null || (attackOwner == lastAttackOwner && !hasCollidedAfterAttack))
         {
             return;
         }

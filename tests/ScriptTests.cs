@@ -49,6 +49,8 @@ public class ScriptTests
         onCollision.AddListener(() => bounces++);
         Set(projectile, "onCollision", onCollision);
         Strike(projectile, red, new Vector3(-1f, 0f, -1f));
+        // Unowned: ignored.
+        Spawn(true).transform.position = new Vector3(0f, 0f, -2f);
         Run(.5f);
         Assert.Equal(1, bounces);
         Near(new Vector3(-1f, 0f, 1f).normalized, projectile.transform.forward);
@@ -159,7 +161,7 @@ public class ScriptTests
     // Default speeds; the curve defaults to 1 at all times.
     private static Projectile Spawn(bool allowFreezing, AnimationCurve curve = null)
     {
-        var projectile = new GameObject("Projectile") { layer = 8 };
+        var projectile = new GameObject("Projectile");
         projectile.AddComponent<CharacterController>();
         projectile.AddComponent<MeshRenderer>();
         projectile.AddComponent<ParticleSystem>();
